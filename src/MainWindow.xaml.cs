@@ -57,9 +57,12 @@ namespace GuessingGameApp
                 // Takes the first bookmark only; if the workflow has not yet created one, indexing
                 // [0] throws.
                 string bookmarkName = application.GetBookmarks()[0].BookmarkName;
-                // int.Parse throws on empty or non-numeric text, so an invalid guess ends the
-                // handler before the workflow is resumed.
-                obj.numberFromUser = int.Parse(txtFromUser.Text);
+                // An empty or non-numeric guess ends the handler before the workflow is resumed.
+                if (!int.TryParse(txtFromUser.Text, out int number))
+                {
+                    return;
+                }
+                obj.numberFromUser = number;
                 obj.Second = int.Parse(textBlock1.Text);
 
                 application.ResumeBookmark(bookmarkName, obj);
